@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+public class Home : MonoBehaviour
+{
+    public int Levels;
+    int LevelScores;
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Defaults to 0, so Goto loads build index 1 until a score is saved.
+        LevelScores = PlayerPrefs.GetInt("LevelScores" , 0);
+
+        Levels = SceneManager.GetActiveScene().buildIndex;
+        if (GameObject.Find("Level"))
+        {
+            // The label shows this scene's build index.
+            GameObject.Find("Level").GetComponent<Text>().text = "关卡 " + Levels;
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+
+
+    }
+    public void Goto()
+    {
+        SceneManager.LoadScene(LevelScores+1);
+    }
+}
