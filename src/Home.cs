@@ -8,8 +8,8 @@ public class Home : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Defaults to 0, so Goto loads build index 1 until a score is saved.
-        LevelScores = PlayerPrefs.GetInt("LevelScores" , 0);
+        // NextButton saves the build index to load. With none saved, Goto loads build index 1.
+        LevelScores = PlayerPrefs.GetInt("LevelBuildIndex" , 1) - 1;
 
         Levels = SceneManager.GetActiveScene().buildIndex;
         if (GameObject.Find("Level"))

@@ -117,9 +117,11 @@ public class GameTests
     }
 
     [Fact]
-    public void NextButton_saves_and_loads_the_next_scene()
+    public void NextButton_loads_the_next_scene_and_Play_loads_it_after_a_restart()
     {
-        Assert.Equal("scene 2", Line(Run("click Goto", "click NextButton"), "scene"));
-        Assert.Equal(2, PlayerPrefs.GetInt("LevelBuildIndex"));
+        Assert.Equal("scene 1", Line(Run("click Goto"), "scene"));
+        Assert.Equal("scene 2", Line(Run("click NextButton"), "scene"));
+        Host.Start(prefs);
+        Assert.Equal("scene 2", Line(Run("click Goto"), "scene"));
     }
 }
