@@ -47,7 +47,7 @@ public class AnimalsParent : MonoBehaviour
                 waitforsec = true;
             }
         }
-        if (waitforsec == true)
+        if (waitforsec == true && j <= finalstage)
         {
             // Exact float equality works because MoveTowards returns the target exactly once it is
             // within one step.

@@ -101,13 +101,14 @@ public class GameTests
     }
 
     [Fact]
-    public void The_animals_walk_to_the_first_stage_on_a_tap_but_not_over_the_UI()
+    public void The_animals_walk_to_the_first_stage_on_a_tap_but_not_over_the_UI_and_stop_after_the_last()
     {
         Assert.Contains("Animal0 (0.00, 0.00, 0.00)", Run("click Goto", "tapui", "wait 2"));
         Host.Start(prefs);
         string output = Run("click Goto", "tap", "wait 2");
         Assert.Contains("Animal0 (0.00, 0.00, 4.00)", output);
         Assert.Contains("Stage0 (0.00, 0.00, 3.60)", output);
+        Assert.DoesNotContain("Error", Run("hold 20"));
     }
 
     [Fact]
