@@ -103,7 +103,7 @@ public class gamemanager : MonoBehaviour
             iTween.MoveTo(camera, iTween.Hash("x", pos.x, "y", pos.y, "z", pos.z, "time", 1f, "easeType", iTween.EaseType.linear));
 
         }
-        else if (currentGamePlaNum == lastegamenum)
+        else if (currentGamePlaNum == lastegamenum && Ingame.activeSelf)
         {
             // Only fires when the index equals lastegamenum (default 4), e.g. with a five-element
             // gameplay array.
