@@ -29,7 +29,7 @@ public class CoinCollection : MonoBehaviour
             GetComponent<Rigidbody>().Sleep();
             // Adds scoreConstant per coin, 20 by default.
             FindObjectOfType<gamemanager>().totalScore += FindObjectOfType<gamemanager>().scoreConstant;
-            GameObject cloneDollarTxt = Instantiate(dollarTxt, transform.position, Quaternion.Euler(0, -90, 0)) as GameObject;
+            GameObject cloneDollarTxt = Instantiate(dollarTxt, transform.position, Quaternion.Euler(0, -90, 0));
             
             // The text rises 3 units and fades out over 1 second.
             iTween.MoveTo(cloneDollarTxt, iTween.Hash("y", cloneDollarTxt.transform.position.y + 3f, "time", 1, "easeType", iTween.EaseType.linear));
