@@ -4,12 +4,12 @@ using UnityEngine.UI;
 public class Home : MonoBehaviour
 {
     public int Levels;
-    int LevelScores;
+    int LevelsPassed;
     // Start is called before the first frame update
     void Start()
     {
         // NextButton saves the build index to load. With none saved, Goto loads build index 1.
-        LevelScores = PlayerPrefs.GetInt("LevelBuildIndex" , 1) - 1;
+        LevelsPassed = PlayerPrefs.GetInt("LevelBuildIndex" , 1) - 1;
 
         Levels = SceneManager.GetActiveScene().buildIndex;
         if (GameObject.Find("Level"))
@@ -28,6 +28,6 @@ public class Home : MonoBehaviour
     }
     public void Goto()
     {
-        SceneManager.LoadScene(LevelScores+1);
+        SceneManager.LoadScene(LevelsPassed+1);
     }
 }
