@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Each job through the host's scenes and commands. The engine is static, so these run one at a time.
+// The engine is static, so these run one at a time.
 public class GameTests
 {
     readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
