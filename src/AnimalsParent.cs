@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Moves a line of animals stage by stage. The leader walks along z to stage j, and each follower
-/// walks to the saved position of the animal ahead of it.
+/// Moves a line of animals stage by stage. The leader walks along z to the current stage, and each
+/// follower walks to the saved position of the animal ahead of it.
 /// </summary>
 public class AnimalsParent : MonoBehaviour
 {
@@ -13,7 +13,7 @@ public class AnimalsParent : MonoBehaviour
     public List<Vector3> AnimalsLastPosition = new List<Vector3>();
     public GameObject Stages;
     public float SpeedOfAnimals;
-    int i, j, stagescount, finalstage;
+    int arrived, stage, stagescount, finalstage;
     public bool waitforsec;
 
     // Start is called before the first frame update
@@ -47,28 +47,28 @@ public class AnimalsParent : MonoBehaviour
                 waitforsec = true;
             }
         }
-        if (waitforsec == true && j <= finalstage)
+        if (waitforsec == true && stage <= finalstage)
         {
             // Exact float equality works because MoveTowards returns the target exactly once it is
             // within one step.
-            if (AllAnimals.Count != 0 && AllAnimals[0].transform.position.z == Stages.transform.GetChild(j).position.z)
+            if (AllAnimals.Count != 0 && AllAnimals[0].transform.position.z == Stages.transform.GetChild(stage).position.z)
             {
                 waitforsec = false;
                 if (stagescount != Stages.transform.childCount - 1)
                 {
-                    // Moves stage j to x=0, y=0 and 0.4 nearer in z, e.g. (2,1,5) becomes
+                    // Moves the current stage to x=0, y=0 and 0.4 nearer in z, e.g. (2,1,5) becomes
                     // (0,0,4.6).
-                    Stages.transform.GetChild(j).position = Stages.transform.GetChild(j).position - new Vector3(Stages.transform.GetChild(j).position.x, Stages.transform.GetChild(j).position.y, 0.4f);
+                    Stages.transform.GetChild(stage).position = Stages.transform.GetChild(stage).position - new Vector3(Stages.transform.GetChild(stage).position.x, Stages.transform.GetChild(stage).position.y, 0.4f);
                 }
                 // The arrived leader is turned around and parked, and the next animal becomes
                 // leader.
-                AnimalsNextPosition.Insert(i, AllAnimals[0]);
+                AnimalsNextPosition.Insert(arrived, AllAnimals[0]);
                 if (AnimalsNextPosition.Count != 0)
                 {
                     AllAnimals[0].transform.Rotate(new Vector3(0f, 180f, 0f));
                 }
                 AllAnimals.Remove(AllAnimals[0]);
-                i++;
+                arrived++;
             }
             OneClickRunAnimal();
         }
@@ -76,8 +76,8 @@ public class AnimalsParent : MonoBehaviour
         // here, which makes the counts equal below.
         if (AllAnimals.Count == 0)
         {
-            j++;
-            i = 0;
+            stage++;
+            arrived = 0;
             for (int i = 0; i < AnimalsNextPosition.Count; i++)
             {
                 AllAnimals.Insert(i, AnimalsNextPosition[i]);
@@ -117,7 +117,7 @@ public class AnimalsParent : MonoBehaviour
         }
         if (AllAnimals.Count != 0)
         {
-            AllAnimals[0].transform.position = Vector3.MoveTowards(AllAnimals[0].transform.position, new Vector3(AllAnimals[0].transform.position.x, AllAnimals[0].transform.position.y, Stages.transform.GetChild(j).transform.position.z), SpeedOfAnimals * Time.deltaTime);
+            AllAnimals[0].transform.position = Vector3.MoveTowards(AllAnimals[0].transform.position, new Vector3(AllAnimals[0].transform.position.x, AllAnimals[0].transform.position.y, Stages.transform.GetChild(stage).transform.position.z), SpeedOfAnimals * Time.deltaTime);
         }
     }
 }
